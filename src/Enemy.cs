@@ -1,4 +1,3 @@
-using RaycastController;
 using System;
 using UnityEngine;
 
