@@ -45,6 +45,12 @@ public abstract class World
         return component;
     }
 
+    protected static GameObject Show(GameObject made)
+    {
+        made.SetActive(true);
+        return made;
+    }
+
     protected static GameObject Child(GameObject parent, string name, float x = 0, float y = 0)
     {
         GameObject child = new GameObject(name);
