@@ -103,11 +103,15 @@ public abstract class World
         return zone;
     }
 
-    /// <summary>The hero as Level1 holds it, placed through Data.heroX and heroY as the game does.</summary>
+    /// <summary>The hero as Level1 holds it. Its Start moves it to Data.heroX and heroY, so a
+    /// place given here goes there too; with none it goes where Data says.</summary>
     protected static PlayerPlatformerController Hero(float x = 0, float y = 0)
     {
-        Data.heroX = x;
-        Data.heroY = y;
+        if (x != 0 || y != 0)
+        {
+            Data.heroX = x;
+            Data.heroY = y;
+        }
         GameObject hero = Make("hero", x, y, "Player");
         Body(hero);
         Box(hero, 0.6f, 1);
