@@ -143,7 +143,6 @@ static class Program
             hero.bleeds[i] = new GameObject("bleed" + i);
         }
         hero.chenTu = Prefab("chenTu");
-        hero.chenTu.AddComponent<ClimpWallYanwu>();
         hero.climpWallYanwu = Prefab("climpWallYanwu");
         hero.climpWallYanwu.AddComponent<ClimpWallYanwu>();
         GameObject fireBall = Prefab("FireBall", "FireBall");

@@ -13,12 +13,12 @@ public class PhysicsObject : MonoBehaviour
     protected bool grounded;
     protected Rigidbody2D rb2d;
     protected Vector2 velocity;
-    protected ContactFilter2D contactFilter;
-    protected RaycastHit2D[] hitBuffer = new RaycastHit2D[16];
+    private ContactFilter2D contactFilter;
+    private RaycastHit2D[] hitBuffer = new RaycastHit2D[16];
 
     // 与碰撞面保持的间隙
     protected const float shellRadius = 0.01f;
-    protected const float minMoveDistance = 0.001f;
+    private const float minMoveDistance = 0.001f;
 
     void OnEnable()
     {
