@@ -26,7 +26,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
             => Engine.objects.Where(o => o.inScene && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object

@@ -9,8 +9,7 @@ namespace UnityEngine
     public enum RigidbodyType2D
     {
         Dynamic,
-        Kinematic,
-        Static
+        Kinematic
     }
 
     public class Rigidbody2D : Component
@@ -91,8 +90,6 @@ namespace UnityEngine
         }
 
         public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 
     public struct ContactFilter2D
