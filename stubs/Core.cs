@@ -25,7 +25,6 @@ namespace UnityEngine
         /// <summary>The components of that type on active scene objects.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
             => Engine.objects.Where(o => o.inScene && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
-
     }
 
     public sealed class GameObject : Object
