@@ -82,20 +82,7 @@ public class EnemyTests : World
         Leve1_CreateEnemy.enemyNum = 6;
         Ground(0, -2, 60);
         PlayerPlatformerController hero = Hero(0, 0);
-        GameObject body = Make("kulou", 0.8f, -1.5f);
-        Body(body);
-        Box(body, 0.8f, 1);
-        Animated(body, "kulou_walk");
-        Kulou kulou = body.AddComponent<Kulou>();
-        kulou.attackCheck = Child(body, "AttackCheck").AddComponent<AttackCheck>();
-        kulou.Blood = 1;
-        kulou.attackField = 3;
-        kulou.die_blood = Particles("die_blood");
-        kulou.attack_blood = Particles("attack_blood");
-        kulou.attackEffects = EffectPrefab();
-        kulou.jinbi = CoinPrefab();
-        kulou.minJinbiNum = kulou.maxJinbiNum = 2;
-        Show(kulou);
+        Kulou kulou = Show(KulouOn(Make("kulou", 0.8f, -1.5f)));
         Run(0.5f);
         Assert.True(IsIn(kulou, "kulou_attack"));
 

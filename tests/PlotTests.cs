@@ -15,7 +15,7 @@ public class PlotTests : World
     static Leve1_CreateEnemy Spawner()
     {
         Leve1_CreateEnemy spawner = Trigger("spawner", 3, -1.5f).AddComponent<Leve1_CreateEnemy>();
-        spawner.enemy = Prefab("kulou");
+        KulouOn(spawner.enemy = Prefab("kulou"));
         return Show(spawner);
     }
 
@@ -38,6 +38,8 @@ public class PlotTests : World
         Assert.Equal(new float[] { -5, 0, 5, 10, 15, 20 },
             Object.FindObjectsOfType<Transform>().Where(t => t.name == "kulou(Clone)").Select(t => t.position.x).OrderBy(x => x));
         Assert.False(xiaohong.sayButton.activeSelf);
+        Run(0.5f);
+        Assert.All(Object.FindObjectsOfType<Kulou>(), kulou => Assert.Same(kulou.transform, kulou.attackCheck.transform.parent));
         Assert.NotNull(GameObject.Find("xiaohong"));
 
         Leve1_CreateEnemy.enemyNum = 0;

@@ -166,6 +166,24 @@ public abstract class World
         return enemy;
     }
 
+    /// <summary>A Kulou with its AttackCheck child and its drops, on a scene object or a prefab.</summary>
+    protected static Kulou KulouOn(GameObject body, int blood = 1)
+    {
+        Body(body);
+        Box(body, 0.8f, 1);
+        Animated(body, "kulou_walk");
+        Kulou kulou = body.AddComponent<Kulou>();
+        kulou.attackCheck = Child(body, "AttackCheck").AddComponent<AttackCheck>();
+        kulou.Blood = blood;
+        kulou.attackField = 3;
+        kulou.die_blood = Particles("die_blood");
+        kulou.attack_blood = Particles("attack_blood");
+        kulou.attackEffects = EffectPrefab();
+        kulou.jinbi = CoinPrefab();
+        kulou.minJinbiNum = kulou.maxJinbiNum = 2;
+        return kulou;
+    }
+
     protected static void Wear(int id) => BagData.bodyEquips.Add(new Equip { id = id });
 
     protected static void Run(float seconds) => Engine.Run(seconds);
