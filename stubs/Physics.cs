@@ -128,7 +128,7 @@ namespace UnityEngine
                 .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         /// <summary>After FixedUpdate: dynamic bodies fall and move, then trigger and collision
-        /// messages go to both sides.</summary>
+        /// messages go to both sides, each to the collider's own object.</summary>
         internal static void Step(float step)
         {
             foreach (Rigidbody2D body in Engine.objects.Where(o => o.inScene && o.activeInHierarchy)
