@@ -27,7 +27,6 @@ public class PhysicsObject : MonoBehaviour
 
     void Start()
     {
-        contactFilter.useTriggers = false;
         ChildStart();
     }
 

@@ -81,15 +81,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Playing lasts until Stop, or until the clip's length has passed unless it loops.</summary>
+    /// <summary>Playing lasts until Stop, or until the clip's length has passed.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
         [System.NonSerialized] AudioClip playing;
         [System.NonSerialized] float startedAt;
 
-        public bool isPlaying => playing != null && (loop || Time.time - startedAt < playing.length);
+        public bool isPlaying => playing != null && Time.time - startedAt < playing.length;
 
         public void Play()
         {

@@ -41,10 +41,6 @@ namespace UnityEngine
             this.name = name;
             Attach(componentTypes.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
             Engine.objects.Add(this);
-            foreach (Type type in componentTypes.Where(t => t != typeof(RectTransform)))
-            {
-                AddComponent(type);
-            }
         }
 
         public GameObject gameObject => this;
@@ -75,11 +71,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component component = (Component)Activator.CreateInstance(type, true);
+            T component = (T)Activator.CreateInstance(typeof(T), true);
             Attach(component);
             if (inScene && activeInHierarchy)
             {
@@ -105,7 +99,7 @@ namespace UnityEngine
 
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
-        public override string name { get => owner?.name; set => owner.name = value; }
+        public override string name => owner?.name;
         public string tag { get => owner.tag; set => owner.tag = value; }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
@@ -124,18 +118,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-
-        public bool enabled
-        {
-            get => isEnabled;
-            set
-            {
-                bool was = isEnabled;
-                isEnabled = value;
-                if (!was && value) Engine.Enabled(this);
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -183,11 +166,7 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => localRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value);
-        }
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
 
         /// <summary>Moves in local space: a y-rotation of 180 turns left into world right.</summary>
         public void Translate(Vector3 translation) => position += rotation * translation;

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FixedStep = 0.02f;
+        internal const float FixedStep = 0.02f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Invocation> invokes = new List<Invocation>();
@@ -95,7 +95,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
             {
-                if (Alive(behaviour) && !behaviour.started)
+                if (Alive(behaviour))
                 {
                     behaviour.started = true;
                     Send(behaviour, "Start");
@@ -130,7 +130,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the nearest method of that name up the class chain, private ones included.</summary>
-        static bool Send(MonoBehaviour behaviour, string message, object argument = null)
+        static void Send(MonoBehaviour behaviour, string message, object argument = null)
         {
             Type type = behaviour.GetType();
             if (!methods.TryGetValue((type, message), out MethodInfo method))
@@ -142,10 +142,9 @@ namespace UnityEngine
                 }
                 methods[(type, message)] = method;
             }
-            if (method == null) return false;
+            if (method == null) return;
             object[] arguments = method.GetParameters().Length == 0 ? null : new[] { argument };
             method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, arguments, null);
-            return true;
         }
 
         /// <summary>Awake, then OnEnable if enabled: once, when the object is first active in the scene.</summary>
@@ -159,32 +158,17 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>An object became active: its behaviours and its children's wake or are enabled again.</summary>
+        /// <summary>An object became active in the scene: its behaviours and its children's wake.</summary>
         internal static void Activate(GameObject target)
         {
             if (!target.inScene || !target.activeInHierarchy) return;
             foreach (Component component in target.components.ToArray())
             {
-                if (component is MonoBehaviour behaviour && behaviour.awoken)
-                {
-                    if (Alive(behaviour)) Send(behaviour, "OnEnable");
-                }
-                else
-                {
-                    Awaken(component);
-                }
+                Awaken(component);
             }
             foreach (Transform child in target.transform)
             {
                 Activate(child.gameObject);
-            }
-        }
-
-        internal static void Enabled(Behaviour behaviour)
-        {
-            if (behaviour is MonoBehaviour mono && Alive(mono))
-            {
-                Send(mono, "OnEnable");
             }
         }
 
@@ -202,10 +186,9 @@ namespace UnityEngine
         {
             foreach (Invocation call in invokes.Where(i => i.due <= time + 1e-6).OrderBy(i => i.due).ToList())
             {
-                if (!invokes.Remove(call) || call.target.owner == null || call.target.owner.destroyed) continue;
-                if (!Send(call.target, call.method))
+                if (invokes.Remove(call) && !call.target.owner.destroyed)
                 {
-                    Debug.LogWarning("Trying to Invoke method: " + call.target.GetType().Name + "." + call.method + " couldn't be called.");
+                    Send(call.target, call.method);
                 }
             }
         }
@@ -233,7 +216,7 @@ namespace UnityEngine
         {
             foreach (Routine routine in routines.ToArray())
             {
-                if (routine.owner.owner == null || routine.owner.owner.destroyed)
+                if (routine.owner.owner.destroyed)
                 {
                     routines.Remove(routine);
                 }
@@ -260,22 +243,15 @@ namespace UnityEngine
         static void EndFrame()
         {
             Input.EndFrame();
-            if (pendingScene != null)
+            string scene = pendingScene;
+            pendingScene = null;
+            if (scene != null)
             {
-                string scene = pendingScene;
-                pendingScene = null;
                 foreach (GameObject o in objects.Where(o => o.inScene))
                 {
                     o.destroyed = true;
                 }
-                Remove();
-                SceneManager.Loaded(scene);
             }
-            Remove();
-        }
-
-        static void Remove()
-        {
             foreach (GameObject gone in objects.Where(o => o.destroyed).ToList())
             {
                 objects.Remove(gone);
@@ -284,8 +260,12 @@ namespace UnityEngine
                     gone.transform.parent.children.Remove(gone.transform);
                 }
             }
-            invokes.RemoveAll(i => i.target.owner != null && i.target.owner.destroyed);
-            routines.RemoveAll(r => r.owner.owner != null && r.owner.owner.destroyed);
+            invokes.RemoveAll(i => i.target.owner.destroyed);
+            routines.RemoveAll(r => r.owner.owner.destroyed);
+            if (scene != null)
+            {
+                SceneManager.Loaded(scene);
+            }
         }
 
         /// <summary>Copies the object with its children, components and field values; a field that
@@ -312,7 +292,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> copies)
         {
-            GameObject copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0])
+            GameObject copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes)
             {
                 tag = source.tag,
                 active = source.active

@@ -1,28 +1,17 @@
 // Stand-in for Unity's 2D physics (UnityEngine): bodies, box colliders, Rigidbody2D.Cast, gravity,
-// and the trigger and collision messages. Boxes only, axis-aligned; rotation turns offsets only.
+// and the trigger and collision messages. Boxes only, axis-aligned, centred on their objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D
-    {
-        Dynamic,
-        Kinematic
-    }
-
     public class Rigidbody2D : Component
     {
-        public RigidbodyType2D bodyType;
+        /// <summary>A kinematic body moves only when code moves it.</summary>
+        public bool isKinematic;
         public Vector2 velocity;
         public float gravityScale = 1;
-
-        public bool isKinematic
-        {
-            get => bodyType == RigidbodyType2D.Kinematic;
-            set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
-        }
 
         public Vector2 position
         {
@@ -61,11 +50,10 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         internal virtual Vector2 Size => Vector2.zero;
 
-        public Bounds bounds => new Bounds((Vector2)(transform.position + transform.rotation * (Vector3)offset), Size);
+        public Bounds bounds => new Bounds((Vector2)transform.position, Size);
 
         /// <summary>The body on this object or on its nearest parent.</summary>
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
@@ -134,7 +122,7 @@ namespace UnityEngine
             foreach (Rigidbody2D body in Engine.objects.Where(o => o.inScene && o.activeInHierarchy)
                 .SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
             {
-                if (body.bodyType == RigidbodyType2D.Dynamic)
+                if (!body.isKinematic)
                 {
                     body.velocity += gravity * body.gravityScale * step;
                     body.position += body.velocity * step;
@@ -184,7 +172,7 @@ namespace UnityEngine
         }
 
         static bool Dynamic(Collider2D collider)
-            => collider.attachedRigidbody != null && collider.attachedRigidbody.bodyType == RigidbodyType2D.Dynamic;
+            => collider.attachedRigidbody != null && !collider.attachedRigidbody.isKinematic;
 
         static bool Overlap(Bounds a, Bounds b)
             => Math.Abs(a.center.x - b.center.x) < a.extents.x + b.extents.x
