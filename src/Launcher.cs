@@ -41,9 +41,9 @@ public class Launcher : MonoBehaviour {
 		// Plot, hero data and boss kills are reset before Level1 loads so the new run starts
 		// clean.
 		SaveGame.SetPlot(0); //剧情
+		Data.levelNum = "Level1";
 		SaveGame.InitHeroData();
 		SaveGame.SetDieBoss(0);
-		Data.levelNum = "Level1";
 		SceneManager.LoadScene("Level1"); //进入新场景
 	}
 

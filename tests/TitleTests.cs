@@ -41,6 +41,7 @@ public class TitleTests : World
 
         Assert.Equal("Level1", Scene);
         Assert.Equal("Level1", Data.levelNum);
+        Assert.Equal("Level1", SaveGame.GetHeroData().level);
         Assert.Equal(0, SaveGame.GetPlot());
         Assert.Equal(0, SaveGame.GetDieBoss());
         Assert.Equal(0, PlayerPrefs.GetFloat("x"));
