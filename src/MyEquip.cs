@@ -18,9 +18,9 @@ public class MyEquip : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once the item is in the bag, the pickup removes itself, so a collected item does not
-        // stay in the scene.
-        if (Data.HaveBagEquip(equip_id))
+        // Once the item is in the bag or worn, the pickup removes itself, so a collected item does
+        // not stay in the scene.
+        if (Data.HaveBagEquip(equip_id) || Data.HaveEquip(equip_id))
         {
             Destroy(this.gameObject);
         }

@@ -88,11 +88,17 @@ public class BagTests : World
     public void AnOwnedPickupRemovesItselfAndASecondClickClearsTheSelection()
     {
         BagData.AddBagEquip(new Equip { id = 1, name = "登山镐", position = 1 });
+        BagData.AddBodyEquip(new Equip { id = 2, position = 0 });
+        Ground(0, -2, 20);
+        Hero(0, 0);
         Bag bag = Panel();
         Pickup(1, bag);
-        Run(0.1f);
+        Pickup(2, bag);
+        Engine.Frame(1f / 60);
         Assert.Null(GameObject.Find("pickup"));
-        Assert.Single(BagData.bagEquips);
+        Run(0.5f);
+        Assert.Equal(1, Assert.Single(BagData.bagEquips).id);
+        Assert.Equal(2, Assert.Single(BagData.bodyEquips).id);
 
         bag.ClickbBagEquip(0);
         Assert.False(bag.takeOnButton.gameObject.activeSelf);
@@ -103,7 +109,7 @@ public class BagTests : World
         Assert.False(bag.takeOnButton.gameObject.activeSelf);
         Assert.Equal("bag_button", bag.bagEquips[1].GetComponent<Image>().sprite.name);
         bag.TakeOn();
-        Assert.Empty(BagData.bodyEquips);
+        Assert.Single(BagData.bodyEquips);
     }
 
     [Fact]
