@@ -84,7 +84,11 @@ public class Enemy : PhysicsObject
 
     protected override void ChildFixedUpdate()
     {
-
+        // A dead boss stays in the scene on "die" and skips all logic.
+        if (Blood <= 0)
+        {
+            return;
+        }
 
         float distance = Mathf.Abs(attackCheck.player.position.x - transform.position.x);
 
@@ -143,7 +147,7 @@ public class Enemy : PhysicsObject
 
         if (PlayerPlatformerController.isAttack && !attacked && attackCheck.isAttacked)
         {
-            Attacked(false, false);
+            Attacked(isBoss, false);
         }
     }
 

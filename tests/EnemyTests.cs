@@ -77,6 +77,26 @@ public class EnemyTests : World
     }
 
     [Fact]
+    public void ABossEnemyKilledByAHitStaysDyingAndDropsItsCoinsOnce()
+    {
+        Ground(0, -2, 60);
+        PlayerPlatformerController hero = Hero(0, 0);
+        Enemy boss = Foe<Enemy>(0.8f, -1.5f, 1);
+        boss.isBoss = true;
+        boss.isCanBack = false;
+        boss.minJinbiNum = boss.maxJinbiNum = 2;
+        Show(boss);
+        Run(0.5f);
+        hero.attack();
+        Run(0.5f);
+        Assert.True(IsIn(boss, "die"));
+        hero.attack();
+        Run(0.5f);
+        Assert.NotNull(GameObject.Find("enemy"));
+        Assert.Equal(2, Object.FindObjectsOfType<Jinbi>().Length);
+    }
+
+    [Fact]
     public void AKilledKulouLowersTheSpawnersEnemyCount()
     {
         Leve1_CreateEnemy.enemyNum = 6;
