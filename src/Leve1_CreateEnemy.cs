@@ -21,6 +21,9 @@ public class Leve1_CreateEnemy : MonoBehaviour {
 		position5,
 		position6;
 
+	private bool
+		isCreated; //本场景已生成过怪物时为true
+
 	void Awake() {
 		// These are fixed world positions, not offsets from the spawner.
 		position4 = new Vector2(-5f, 1f);
@@ -38,6 +41,7 @@ public class Leve1_CreateEnemy : MonoBehaviour {
 		//出生时生成新的怪物
 		enemyNum = 6;
 		isHaveEnemy = true;
+		isCreated = true;
 		Instantiate(enemy, position1, Quaternion.identity);
 		Instantiate(enemy, position2, Quaternion.identity);
 		Instantiate(enemy, position3, Quaternion.identity);
@@ -48,9 +52,8 @@ public class Leve1_CreateEnemy : MonoBehaviour {
 	}
 
 	private void OnTriggerEnter2D(Collider2D other) {
-		// Every time the player enters, six more are spawned and the count is reset to 6
-		// regardless of how many are still alive.
-		if (other.gameObject.tag == "Player") {
+		// Only the first entry spawns the six, so enemyNum keeps counting the live ones.
+		if (other.gameObject.tag == "Player" && !isCreated) {
 			createEnemy();
 		}
 	}

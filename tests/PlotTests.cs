@@ -41,6 +41,11 @@ public class PlotTests : World
         Run(0.5f);
         Assert.All(Object.FindObjectsOfType<Kulou>(), kulou => Assert.Same(kulou.transform, kulou.attackCheck.transform.parent));
         Assert.NotNull(GameObject.Find("xiaohong"));
+        hero.transform.position = new Vector3(1, -1.49f, 0);
+        Run(0.1f);
+        hero.transform.position = new Vector3(3, -1.49f, 0);
+        Run(0.1f);
+        Assert.Equal(6, Count("kulou(Clone)"));
 
         Leve1_CreateEnemy.enemyNum = 0;
         Run(0.1f);
