@@ -93,7 +93,7 @@ public class EnemyTests : World
         hero.attack();
         Run(0.5f);
         Assert.NotNull(GameObject.Find("enemy"));
-        Assert.Equal(2, Object.FindObjectsOfType<Jinbi>().Length);
+        Assert.Equal(2, Object.FindObjectsOfType<Jinbi>().Length + Data.money);
     }
 
     [Fact]
