@@ -74,9 +74,10 @@ public class PlayerPlatformerController : PhysicsObject
             Data.heroX = 0;
             Data.heroY = 0;
         }
-        else
+        else if (Data.heroY > 0 || Data.heroY < 0)
         {
-            // Here heroX is zero, so the hero goes to x 0 at the stored heroY.
+            // Here heroX is zero, so the hero goes to x 0 at the stored heroY. With no stored
+            // position at all, it keeps its place in the scene.
             Vector2 pos = new Vector2(Data.heroX, Data.heroY);
             transform.position = pos;
         }

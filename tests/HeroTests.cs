@@ -38,6 +38,15 @@ public class HeroTests : World
     }
 
     [Fact]
+    public void WithNoStoredPositionTheHeroKeepsItsPlaceInTheScene()
+    {
+        PlayerPlatformerController hero = Hero(3, 1);
+        Data.heroX = Data.heroY = 0;
+        Engine.Frame(1f / 60);
+        Assert.Equal(3, hero.transform.position.x);
+    }
+
+    [Fact]
     public void FlyShoesGiveASecondJump()
     {
         Wear(2);
