@@ -64,7 +64,7 @@ public class SaveGameStone : MonoBehaviour
         {
             ShowPenImg = true;
         }
-        else
+        else if (other.gameObject.tag == "Player")
         {
             ShowPenImg = false;
         }

@@ -27,6 +27,12 @@ public class SaveTests : World
         hero.transform.position = new Vector3(3, -1.49f, 0);
         Run(0.1f);
         Assert.True(stone.SaveGameButton.gameObject.activeSelf);
+        GameObject rock = Make("rock", 3, -1.5f);
+        Body(rock);
+        Box(rock, 0.2f, 0.2f);
+        Show(rock);
+        Run(0.1f);
+        Assert.True(stone.SaveGameButton.gameObject.activeSelf);
 
         Data.levelNum = "Level2";
         Data.money = 12;
