@@ -39,23 +39,31 @@ public class CunzhangNpc : MonoBehaviour
         }
         else if (Leve1_CreateEnemy.isHaveEnemy)
         {
-            // Buttons 1 to 3 are only switched on in range. They go off when the player leaves
-            // range or the plot is 1.
+            // Each branch shows its own button and hides the other three, as plot 1 does.
             if (Leve1_CreateEnemy.enemyNum == 0)
             {
                 sayButton1.SetActive(true);
+                sayButton2.SetActive(false);
+                sayButton3.SetActive(false);
+                sayButton4.SetActive(false);
                 return;
             }
             else
             {
+                sayButton1.SetActive(false);
                 sayButton2.SetActive(true);
+                sayButton3.SetActive(false);
+                sayButton4.SetActive(false);
                 return;
             }
 
         }
         else
         {
+            sayButton1.SetActive(false);
+            sayButton2.SetActive(false);
             sayButton3.SetActive(true);
+            sayButton4.SetActive(false);
             return;
         }
     }

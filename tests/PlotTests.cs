@@ -79,11 +79,13 @@ public class PlotTests : World
         Assert.Equal("3", Shown());
         Leve1_CreateEnemy.isHaveEnemy = true;
         Leve1_CreateEnemy.enemyNum = 6;
-        Assert.Equal("23", Shown());
+        Assert.Equal("2", Shown());
         Leve1_CreateEnemy.enemyNum = 0;
-        Assert.Equal("123", Shown());
+        Assert.Equal("1", Shown());
         SaveGame.SetPlot(1);
         Assert.Equal("4", Shown());
+        SaveGame.SetPlot(2);
+        Assert.Equal("1", Shown());
         hero.transform.position = new Vector3(-5, 0, 0);
         Assert.Equal("", Shown());
     }
