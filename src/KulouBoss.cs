@@ -216,13 +216,16 @@ public class KulouBoss : Enemy
             {
                 if (distance <= attackDistance && JudgeHeroPosition(distance) && attackCheck.player.position.x > 220)
                 {
-                    // The guard keeps the delayed attack from being queued again mid-attack;
-                    // attack starts 0.5 s later, weapon 1.5 s later.
+                    // The guards keep the delayed attack from being queued again while it waits
+                    // or plays; attack starts 0.5 s later, weapon 1.5 s later.
                     if (!animatorInfo.IsName("attack"))
                     {
                         animator.Play("stand");
-                        Invoke("Attack", 0.5f);
-                        Invoke("SetWeapon", 1.5f);
+                        if (!IsInvoking("Attack"))
+                        {
+                            Invoke("Attack", 0.5f);
+                            Invoke("SetWeapon", 1.5f);
+                        }
                     }
                     
                 }

@@ -182,6 +182,9 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
         }
 
+        internal static bool IsInvoking(MonoBehaviour target, string method)
+            => invokes.Any(i => i.target == target && i.method == method);
+
         static void RunInvokes()
         {
             foreach (Invocation call in invokes.Where(i => i.due <= time + 1e-6).OrderBy(i => i.due).ToList())

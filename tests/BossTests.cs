@@ -88,6 +88,7 @@ public class BossTests : World
         Ground(225, -40, 40);
         PlayerPlatformerController hero = Hero(224, -39.49f);
         KulouBoss boss = Skeleton(30);
+        boss.GetComponent<Animator>().AddClip("attack", 0.3f, true);
         Run(0.3f);
         Assert.True(IsIn(boss.zhalanAnimator, "down"));
         Assert.True(boss.transform.position.x < 229.5f);
@@ -104,6 +105,9 @@ public class BossTests : World
         Assert.All(boss.spriteMeshs, mesh => Assert.Equal((Color)new Color32(255, 0, 0, 255), mesh.color));
         Run(0.1f);
         Assert.All(boss.spriteMeshs, mesh => Assert.Equal(Color.white, mesh.color));
+        hero.transform.position = new Vector3(216, -39.49f, 0);
+        Run(0.25f);
+        Assert.False(IsIn(boss, "attack"));
     }
 
     [Fact]
