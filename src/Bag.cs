@@ -474,7 +474,7 @@ public class Bag : MonoBehaviour
     // 获得装备的图片
     private Sprite GetSprite(int id)
     {
-        // Only ids 0 to 3 have a case; any other id returns null.
+        // Ids 0 to 3 have their own case; any other id takes its sprite from the catalogue.
         Sprite sprite = null;
         switch (id)
         {
@@ -492,6 +492,9 @@ public class Bag : MonoBehaviour
                 break;
             case 3:
                 sprite = Resources.Load<Sprite>("equip_energy_sword");
+                break;
+            default:
+                sprite = mAllEquips.allEquips[id].sprite;
                 break;
         }
         return sprite;

@@ -45,6 +45,12 @@ public class DieDialog : MonoBehaviour, IUnityAdsListener
 
     }
 
+    private void OnDestroy()
+    {
+        // The SDK is static, so a destroyed dialog takes its listener out again.
+        Advertisement.RemoveListener(this);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -143,6 +143,7 @@ public class EnemySpider : MonoBehaviour
         {
             Instantiate(die_blood, transform.position, Quaternion.identity);
             Destroy(gameObject);
+            Destroy(line);
         }
 
         if (collision.tag == "FireBall")

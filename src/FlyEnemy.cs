@@ -133,9 +133,9 @@ public class FlyEnemy : MonoBehaviour {
 		}
 		if (Blood == 0) {
 			Instantiate(die_blood, transform.position, Quaternion.identity);	
-			// Random.Range is re-evaluated every loop test, so the coin count is not a single fair
-			// draw between min and max.
-			for (int i = 0; i < Random.Range(minJinbiNum, maxJinbiNum + 1); i++) {
+			// One fair draw between min and max gives the coin count.
+			int jinbiNum = Random.Range(minJinbiNum, maxJinbiNum + 1);
+			for (int i = 0; i < jinbiNum; i++) {
 				//吐出金币
 				Vector2 position = new Vector2(transform.position.x, transform.position.y + i * 0.2f);
 				Instantiate(jinbi, position, Quaternion.identity);

@@ -53,9 +53,10 @@ public class GoToNewLevel : MonoBehaviour {
 				#region 转场动画
 				animator1.SetBool("state", true);
 				animator2.SetBool("state", true);
-				// Runs every frame while the hero stays inside, so several Goto calls can be
-				// queued.
-				Invoke("Goto", 1f);
+				// Runs every frame while the hero stays inside; only one Goto is queued.
+				if (!IsInvoking("Goto")) {
+					Invoke("Goto", 1f);
+				}
 				#endregion
 			}
 		}

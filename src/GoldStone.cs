@@ -70,7 +70,8 @@ public class GoldStone : MonoBehaviour {
 				// Destroy takes effect at frame end, so the drops below still read this transform.
 				if (Blood <= 0) {
 					Destroy(gameObject);
-					for (int i = 0; i < Random.Range(2, 5); i++) {
+					int jinbiNum = Random.Range(2, 5);
+					for (int i = 0; i < jinbiNum; i++) {
 						Vector2 coinPosition = new Vector2(transform.position.x, transform.position.y + i * 0.2f);
 						Instantiate(jinbi, coinPosition, Quaternion.identity);
 					}

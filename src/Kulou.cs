@@ -136,7 +136,8 @@ public class Kulou : PhysicsObject
 		if (Blood == 0) {
 			Instantiate(die_blood, transform.position, Quaternion.identity);
 			Destroy(gameObject);
-			for (int i = 0; i < Random.Range(minJinbiNum, maxJinbiNum + 1); i++) {
+			int jinbiNum = Random.Range(minJinbiNum, maxJinbiNum + 1);
+			for (int i = 0; i < jinbiNum; i++) {
 				//吐出金币
 				Vector2 position = new Vector2(transform.position.x, transform.position.y + i * 0.2f);
 				Instantiate(jinbi, position, Quaternion.identity);

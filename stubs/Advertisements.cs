@@ -38,6 +38,8 @@ namespace UnityEngine.Advertisements
 
         public static void AddListener(IUnityAdsListener listener) => listeners.Add(listener);
 
+        public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
+
         public static bool IsReady(string placementId) => isInitialized && testMode;
 
         public static void Show(string placementId)

@@ -257,6 +257,10 @@ namespace UnityEngine
             }
             foreach (GameObject gone in objects.Where(o => o.destroyed).ToList())
             {
+                foreach (MonoBehaviour behaviour in gone.components.OfType<MonoBehaviour>().Where(b => b.awoken))
+                {
+                    Send(behaviour, "OnDestroy");
+                }
                 objects.Remove(gone);
                 if (gone.transform.parent != null && !gone.transform.parent.gameObject.destroyed)
                 {
