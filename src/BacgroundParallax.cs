@@ -57,10 +57,10 @@ public class BacgroundParallax : MonoBehaviour
                 // 0.17, and t is clamped at 1.
                 Vector3 nowTargetPos = new Vector3(targetX,targetY,target.position.z);
                 // 将该元素从当前位置线性移动到下一个位置
-                target.position = Vector3.Lerp(target.transform.position, nowTargetPos, smoothing * Time.deltaTime);
+                target.position = Vector3.Lerp(target.position, nowTargetPos, smoothing * Time.deltaTime);
                 // 将左右的子元素移动到该元素左右
                 // 子元素横向的距离/2
-                float toSideDict = element.targets[j].gameObject.GetComponent<SpriteRenderer>().size.x * element.times / 2;
+                float toSideDict = element.targets[j].GetComponent<SpriteRenderer>().size.x * element.times / 2;
                 // 相机右边
                 float camRight = cam.transform.position.x + camVertical;
                 // 当前元素右边

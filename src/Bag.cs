@@ -272,7 +272,7 @@ public class Bag : MonoBehaviour
             item.GetComponent<Image>().sprite = none;
             bagPosition = -1;
             // 将装备栏中的装备图标取消
-            item.transform.Find("Image").GetComponentInParent<Image>().sprite = defaultSprite;
+            item.Find("Image").GetComponentInParent<Image>().sprite = defaultSprite;
             // 将背包中被穿戴的数据删除
             BagData.bagEquips.Remove(choseBagEquip);
             // 穿戴按钮隐藏
@@ -302,7 +302,7 @@ public class Bag : MonoBehaviour
             item.GetComponent<Image>().sprite = none;
             bodyPosition = -1;
             // 将装备栏中的装备图标取消
-            item.transform.Find("Image").GetComponentInParent<Image>().sprite = defaultSprite;
+            item.Find("Image").GetComponentInParent<Image>().sprite = defaultSprite;
             // Removal is by reference, so choseBodyEquip must be the same object held in the list,
             // as assigned in ClickbBodyEquip.
             BagData.bodyEquips.Remove(choseBodyEquip);

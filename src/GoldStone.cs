@@ -36,7 +36,7 @@ public class GoldStone : MonoBehaviour {
 		// Multiplying by the hero's facing mirrors the vector, so an angle near 0 means the stone
 		// lies in front of the hero.
 		Vector2 normal = (transform.position - player.position) * Data.direction;
-		jiajiao = (float) Mathf.Atan2(normal.y, normal.x) * (180 / (float)Math.PI);
+		jiajiao = Mathf.Atan2(normal.y, normal.x) * (180 / (float)Math.PI);
 		// Shifts Atan2's -180..180 result into 0..360, so the front cone is the two ends of the
 		// range.
 		if (jiajiao < 0) {

@@ -21,7 +21,7 @@ public class MagicUi : MonoBehaviour
         one = 2.06f;
         magicLength = Data.magic;
         magicImage.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(magicLength * one, 22);
-        FireBallButton = GameObject.Find("Button_fireball").gameObject;
+        FireBallButton = GameObject.Find("Button_fireball");
     }
 
     // Update is called once per frame

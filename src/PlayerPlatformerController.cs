@@ -605,11 +605,11 @@ public class PlayerPlatformerController : PhysicsObject
         {
             if (i < bleed)
             {
-                bleeds[i].gameObject.SetActive(true);
+                bleeds[i].SetActive(true);
             }
             else
             {
-                bleeds[i].gameObject.SetActive(false);
+                bleeds[i].SetActive(false);
             }
         }
     }
