@@ -65,8 +65,7 @@ public class PlayerPlatformerController : PhysicsObject
         // facing, then clear it so a later start does not reuse it.
         if (Data.heroX > 0 || Data.heroX < 0)
         {
-            Vector2 pos = new Vector2(Data.heroX, Data.heroY);
-            transform.position = pos;
+            transform.position = new Vector2(Data.heroX, Data.heroY);
             if (Data.direction == -1)
             {
                 spriteRenderer.flipX = true;
@@ -78,8 +77,7 @@ public class PlayerPlatformerController : PhysicsObject
         {
             // Here heroX is zero, so the hero goes to x 0 at the stored heroY. With no stored
             // position at all, it keeps its place in the scene.
-            Vector2 pos = new Vector2(Data.heroX, Data.heroY);
-            transform.position = pos;
+            transform.position = new Vector2(Data.heroX, Data.heroY);
         }
     }
 
@@ -474,7 +472,7 @@ public class PlayerPlatformerController : PhysicsObject
             if (other.gameObject.tag == "Enemy" || other.gameObject.tag == "ChangCi" || other.gameObject.tag == "Enemy_weapon")
             {
 
-                invincibility = Data.bleed > 1 ? true : false;
+                invincibility = Data.bleed > 1;
 
                 velocity.y = 7;
                 Invoke("SetHeroState", shellRadius);
@@ -485,7 +483,7 @@ public class PlayerPlatformerController : PhysicsObject
             // These tags start knockback at once, without the upward bounce.
             if (other.gameObject.tag == "Enemy_arm" || other.gameObject.tag == "DiCi")
             {
-                invincibility = Data.bleed > 1 ? true : false;
+                invincibility = Data.bleed > 1;
 
                 isAttacked = true;
                 Invoke("setInvincibilityState", 2);
