@@ -37,7 +37,7 @@ public class BacgroundParallax : MonoBehaviour
         }
         // 背景跟随摄像机移动的视差
         // 摄像机横/纵坐标的一半
-        float camVertical = cam.aspect * cam.orthographicSize;
+        float camHalfWidth = cam.aspect * cam.orthographicSize;
         // 遍历所有背景
         for (int i = 0; i < parallaxElements.Length; i++)
         {
@@ -62,11 +62,11 @@ public class BacgroundParallax : MonoBehaviour
                 // 子元素横向的距离/2
                 float toSideDict = element.targets[j].GetComponent<SpriteRenderer>().size.x * element.times / 2;
                 // 相机右边
-                float camRight = cam.transform.position.x + camVertical;
+                float camRight = cam.transform.position.x + camHalfWidth;
                 // 当前元素右边
                 float targetRight = target.position.x + toSideDict;
                 // 相机左边
-                float camLeft = cam.transform.position.x - camVertical;
+                float camLeft = cam.transform.position.x - camHalfWidth;
                 // 当前元素左边
                 float targetLeft = target.position.x - toSideDict;
                 // 当前元素右边与相机右边的距离

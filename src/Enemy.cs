@@ -203,19 +203,19 @@ public class Enemy : PhysicsObject
             Invoke("ChangeAttackdeState", 0.25F);
             Blood--;
             Instantiate(attack_blood, transform.position, Quaternion.identity);
-            Vector2 vector2;
+            Vector2 position;
             if (transform.position.x < attackCheck.player.position.x)
             {
-                vector2 = new Vector2(transform.position.x + attackEffectsPosition, transform.position.y);
+                position = new Vector2(transform.position.x + attackEffectsPosition, transform.position.y);
             }
             else
             {
-                vector2 = new Vector2(transform.position.x - attackEffectsPosition, transform.position.y);
+                position = new Vector2(transform.position.x - attackEffectsPosition, transform.position.y);
             }
             // No hit effect on the killing blow or on magic hits.
             if (Blood != 0 && !isMagic)
             {
-                Instantiate(attackEffects, vector2, Quaternion.identity);
+                Instantiate(attackEffects, position, Quaternion.identity);
             }
             
         }
@@ -231,8 +231,8 @@ public class Enemy : PhysicsObject
             int jinbiNum = UnityEngine.Random.Range(minJinbiNum, maxJinbiNum + 1);
             for (int i = 0; i < jinbiNum; ++i)
             {
-                Vector2 vector2 = new Vector2(transform.position.x, transform.position.y + i * 0.2f);
-                Instantiate(jinbi,vector2, Quaternion.identity);
+                Vector2 position = new Vector2(transform.position.x, transform.position.y + i * 0.2f);
+                Instantiate(jinbi,position, Quaternion.identity);
             }
             // Bosses stay in the scene playing "die"; other enemies are removed.
             if (isBoss)

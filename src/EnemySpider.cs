@@ -82,18 +82,18 @@ public class EnemySpider : MonoBehaviour
         Blood--;
 
         Instantiate(attack_blood, transform.position, Quaternion.identity);
-        Vector2 vector2;
+        Vector2 position;
         if (transform.position.x < attackCheck.player.position.x)
         {
-            vector2 = new Vector2(transform.position.x + 0.2f, transform.position.y);
+            position = new Vector2(transform.position.x + 0.2f, transform.position.y);
         }
         else
         {
-            vector2 = new Vector2(transform.position.x - 0.2f, transform.position.y);
+            position = new Vector2(transform.position.x - 0.2f, transform.position.y);
         }
         if (Blood != 0 && !isMagic)
         {
-            Instantiate(attackEffects, vector2, Quaternion.identity);
+            Instantiate(attackEffects, position, Quaternion.identity);
         }
 
         if (Blood == 0)
@@ -108,8 +108,8 @@ public class EnemySpider : MonoBehaviour
             int jinbiNum = UnityEngine.Random.Range(minJinbiNum, maxJinbiNum + 1);
             for (int i = 0; i < jinbiNum; ++i)
             {
-                Vector2 vector2_1 = new Vector2(transform.position.x, transform.position.y + i * 0.2f);
-                Instantiate(jinbi, vector2_1, Quaternion.identity);
+                Vector2 coinPosition = new Vector2(transform.position.x, transform.position.y + i * 0.2f);
+                Instantiate(jinbi, coinPosition, Quaternion.identity);
             }
             if (haveGemstone)
             {

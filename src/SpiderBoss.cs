@@ -202,10 +202,10 @@ public class SpiderBoss : Enemy
         babyNum++;
         if (babyNum < 10)
         {
-            Vector2 vector2 = new Vector2(transform.position.x - 1.8f, transform.position.y);
+            Vector2 position = new Vector2(transform.position.x - 1.8f, transform.position.y);
             animator.Play("create_baby");
 
-            Instantiate(spiderBossBaby, vector2, Quaternion.identity);
+            Instantiate(spiderBossBaby, position, Quaternion.identity);
             Invoke("CreateBaby", 0.6f);
         }
         else
